@@ -515,17 +515,14 @@ namespace Concentration_Calculations
                         fconsvalarr[4] = fcubwvtod[3, spcalcfocus] * Math.Pow((fconsvalarr[2] - fwvtodarr[0, spcalcfocus]), 3) + fcubwvtod[2, spcalcfocus] *
                             Math.Pow((fconsvalarr[2] - fwvtodarr[0, spcalcfocus]), 2) + fcubwvtod[1, spcalcfocus] * ((fconsvalarr[2] - fwvtodarr[0, spcalcfocus])) + fcubwvtod[0, spcalcfocus];
                         /*CALCULATE THE OTHER CONCENTRATIONS BASED ON THE INPUT CONCENTRATION*/
+                        // w/v divided by density gives w/w%. [2] keeps the w/v input.
                         fconsvalarr[1] = fconsvalarr[2] / fconsvalarr[4];
-                        // w/v divided by density gives w/w%. From here on [2] holds w/w%, and the
-                        // next lines use it as such.
-                        if (fconsvalarr[4] != 0)
-                            fconsvalarr[2] = fconsvalarr[2] / fconsvalarr[4];
 
-                        fconsvalarr[3] = fconsvalarr[2] * fconsvalarr[4] * 10.0 / conscalcfw;  //mg/litres
-                        if (100.0 - fconsvalarr[2] != 0)
-                            fconsvalarr[5] = 1000.0 * (100.0 / (100.0 - fconsvalarr[2]) - 1.0) / conscalcfw;
-                        if (fconsvalarr[2] + conscalcfw / 18.0153 * 100.0 - conscalcfw / 18.0153 * (fconsvalarr[2]) != 0)
-                            fconsvalarr[6] = fconsvalarr[2] / (fconsvalarr[2] + conscalcfw / 18.0153 * 100.0 - conscalcfw / 18.0153 * fconsvalarr[2]);
+                        fconsvalarr[3] = fconsvalarr[1] * fconsvalarr[4] * 10.0 / conscalcfw;  //mg/litres
+                        if (100.0 - fconsvalarr[1] != 0)
+                            fconsvalarr[5] = 1000.0 * (100.0 / (100.0 - fconsvalarr[1]) - 1.0) / conscalcfw;
+                        if (fconsvalarr[1] + conscalcfw / 18.0153 * 100.0 - conscalcfw / 18.0153 * (fconsvalarr[1]) != 0)
+                            fconsvalarr[6] = fconsvalarr[1] / (fconsvalarr[1] + conscalcfw / 18.0153 * 100.0 - conscalcfw / 18.0153 * fconsvalarr[1]);
 
                     }
                 }
@@ -1068,7 +1065,8 @@ namespace Concentration_Calculations
         {//Converts txt to x y coordinates 
             Int32 itxttotwodimentionaldoublearR = 0;
             // used to convert strings like 0 0 \n 0.12 0.234 \n to 2 dimentional table of doubles
-            string fstr = text;
+            // The separator added at the end lets the last number be read whole.
+            string fstr = text + "\a";
             Int32 i = 0, kkk = 0, pos = 0, savepos, ftotal = 0, counterval = -1, counterdoub = 1, c;
             string numbstr = "";
             double doublevalue = 0;
@@ -1087,8 +1085,6 @@ namespace Concentration_Calculations
                     pos += 1;
                 savepos = pos;
                 kkk = 0;
-                // The loop stops before the last character, so a number ending the text loses its
-                // final digit unless a separator follows.
                 while (fstr[pos] != '\a' && pos < i && ftotal == 0)
                 {
                     pos += 1;
