@@ -101,4 +101,46 @@ namespace Android.Widget
             return view;
         }
     }
+
+    public class EditText : TextView
+    {
+    }
+
+    public class Button : TextView
+    {
+        public event EventHandler Click;
+
+        public bool PerformClick()
+        {
+            Click?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+    }
+
+    public class Spinner : View
+    {
+        ArrayAdapter<string> adapter;
+        public event EventHandler ItemSelected;
+
+        public int SelectedItemPosition { get; private set; }
+
+        // A new adapter shows its first row.
+        public ArrayAdapter<string> Adapter
+        {
+            get { return adapter; }
+            set
+            {
+                adapter = value;
+                SelectedItemPosition = 0;
+            }
+        }
+
+        public void SetSelection(int position)
+        {
+            if (position == SelectedItemPosition)
+                return;
+            SelectedItemPosition = position;
+            ItemSelected?.Invoke(this, EventArgs.Empty);
+        }
+    }
 }
