@@ -26,7 +26,7 @@ namespace Concentration_Calculator
         double[,] fwtodarr = new double[2, 403], fmtodarr = new double[2, 403], fwvtodarr = new double[2, 403];
         double[,] fcubwtod = new double[4, 403], fcubmtod = new double[4, 403], fcubwvtod = new double[4, 403];
         double conscalcfw = 0;
-        Int32 conscalcinbpair = 0, ilanguage = 44;
+        Int32 conscalcinbpair = 0, ilanguage = 44, iselected = -1;
         string filetextconscalc = "", filepathconscalc;
         Int32[] ifilemanipulationintegerarray = new Int32[20];
         EditText[] edittextarr = new EditText[16];
@@ -58,6 +58,11 @@ namespace Concentration_Calculator
                 filetextconscalc = File.ReadAllText(filepathconscalc);
             fillsubstancelist();
             clearvariables();
+            for (Int32 i = 1; i <= 10; i++)
+            {
+                Int32 field = i;
+                edittextarr[i].TextChanged += (sender, e) => fieldchanged(field);
+            }
             spinner1.ItemSelected += (sender, e) => substancepicked();
             FindViewById<Button>(Resource.Id.button1).Click += (sender, e) => savesubstance();
             FindViewById<Button>(Resource.Id.button2).Click += (sender, e) => deletesubstance();
@@ -79,6 +84,38 @@ namespace Concentration_Calculator
                 edittextarr[i].Text = "";
             for (Int32 i = 1; i <= 4; i++)
                 textviewarr[i].Text = "";
+            GlobalVariables.conscalcfocus = GlobalVariables.hldconscalcfocus;
+        }
+
+        // Fields 1 to 6 are concentrations, 7 to 10 amounts.
+        void fieldchanged(Int32 i)
+        {
+            if (GlobalVariables.conscalcfocus == 0)
+                return;
+            concentrationcalculator.iconscalclastchanged(i, conscalcchangearr, conscalcerrorstatus, fconsvalarr);
+            if (i <= 6)
+                conscalcerrorstatus[i] = concentrationcalculator.iconscalcconcentrationS(edittextarr[i].Text, 1, i, conscalcinbpair, conscalcchangearr, conscalcfw,
+                    fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
+            else
+                conscalcerrorstatus[i] = concentrationcalculator.iconscalcamountS(edittextarr[i].Text, i, conscalcinbpair, conscalcchangearr, conscalcerrorstatus,
+                    conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
+            refresh();
+        }
+
+        // Writes the results into every field but the one being typed, without running their
+        // handlers.
+        void refresh()
+        {
+            GlobalVariables.hldconscalcfocus = GlobalVariables.conscalcfocus;
+            GlobalVariables.conscalcfocus = 0;
+            concentrationcalculator.iconscalctextoutpuT(strdilutiontextroutconscalc, strerrtxtarrconscalc, sconscalcouttxt, ilanguage, iselected, conscalcinbpair,
+                conscalcchangearr, conscalcerrorstatus, conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
+            for (Int32 j = 1; j <= 10; j++)
+                if (j != conscalcchangearr[1])
+                    edittextarr[j].Text = sconscalcouttxt[j];
+            textviewarr[1].Text = strerrtxtarrconscalc[0];
+            textviewarr[2].Text = strerrtxtarrconscalc[1];
+            textviewarr[3].Text = strdilutiontextroutconscalc[0];
             GlobalVariables.conscalcfocus = GlobalVariables.hldconscalcfocus;
         }
 

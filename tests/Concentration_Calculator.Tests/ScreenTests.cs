@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using Xunit;
 
 namespace Concentration_Calculator.Tests
@@ -29,6 +31,65 @@ namespace Concentration_Calculator.Tests
             screen.Click("button2");
             Assert.Equal("Substance", screen.Text("spinner1"));
             Assert.Equal(new[] { "Substance", "Acetic" }, new Screen(false).Rows("spinner1"));
+        }
+
+        static string[] Fields(Screen screen, params int[] fields)
+        {
+            return fields.Select(i => screen.Text("editText" + i)).ToArray();
+        }
+
+        [Fact]
+        public void TypingAFieldFillsTheOthers()
+        {
+            var screen = new Screen();
+            screen.Save("NaCl", "58.44", Solution.NaCl);
+            screen.Type("editText1", "10");
+            Assert.Equal(new[] { "10.707", "1.83214", "1.0707", "1.90129", "0.0331179" }, Fields(screen, 2, 3, 4, 5, 6));
+            Assert.Equal(new[] { "Calculation status: OK", "Concentration" }, new[] { screen.Text("textView1"), screen.Text("textView2") });
+            screen.Type("editText9", "100");
+            Assert.Equal(new[] { "10.707", "0.183214", "107.07" }, Fields(screen, 7, 8, 10));
+            screen.Type("editText1", "5");
+            Assert.Equal(new[] { "5.17013", "100", "103.403" }, Fields(screen, 7, 9, 10));
+            screen.Save("Acetic", "60.05", Solution.Acetic);
+            screen.Type("editText4", "1.06");
+            Assert.Equal("53.2917", screen.Text("editText1"));
+            Assert.Equal("Double density match:w/w%(2)=94.4443", screen.Text("textView2"));
+        }
+
+        [Fact]
+        public void TheStatusLineTellsWhatWentWrong()
+        {
+            var screen = new Screen();
+            screen.Save("NaCl", "58.44", Solution.NaCl);
+            screen.Type("editText1", "30");
+            Assert.Equal("Calculation status: OUT OF RANGE", screen.Text("textView1"));
+            screen.Type("editText1", "abc");
+            Assert.Equal("Calculation status: ILLEGAL NUMBER", screen.Text("textView1"));
+            screen.Save("Two", "58.44", "0 1 10 1.1");
+            screen.Type("editText1", "5");
+            Assert.Equal("Calculation status: TO FEW POINTS", screen.Text("textView1"));
+            screen.Save("None", "x", Solution.NaCl);
+            screen.Type("editText1", "5");
+            Assert.Equal("Calculation status: MISSING SUBSTANCE", screen.Text("textView1"));
+        }
+
+        [Fact]
+        public void ANorwegianStartSpeaksNorwegian()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("nb-NO");
+            try
+            {
+                var screen = new Screen();
+                screen.Save("NaCl", "58,44", "0 0,9982 10 1,0707 26 1,1972");
+                screen.Type("editText1", "10");
+                Assert.Equal("Beregningsstatus: OK", screen.Text("textView1"));
+                Assert.Equal("10,707", screen.Text("editText2"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
