@@ -63,6 +63,9 @@ namespace Concentration_Calculator
                 Int32 field = i;
                 edittextarr[i].TextChanged += (sender, e) => fieldchanged(field);
             }
+            edittextarr[11].TextChanged += (sender, e) => stockchanged();
+            spinner2.ItemSelected += (sender, e) => stockchanged();
+            edittextarr[12].TextChanged += (sender, e) => residualdensitychanged();
             spinner1.ItemSelected += (sender, e) => substancepicked();
             FindViewById<Button>(Resource.Id.button1).Click += (sender, e) => savesubstance();
             FindViewById<Button>(Resource.Id.button2).Click += (sender, e) => deletesubstance();
@@ -100,6 +103,31 @@ namespace Concentration_Calculator
                 conscalcerrorstatus[i] = concentrationcalculator.iconscalcamountS(edittextarr[i].Text, i, conscalcinbpair, conscalcchangearr, conscalcerrorstatus,
                     conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
             refresh();
+        }
+
+        // float.MaxValue is no stock, -float.MaxValue a stock that is no number.
+        void stockchanged()
+        {
+            if (GlobalVariables.conscalcfocus == 0)
+                return;
+            if (edittextarr[11].Text.Length == 0 || spinner2.SelectedItemPosition == 0)
+                fconsvalarr[12] = float.MaxValue;
+            else if (!double.TryParse(edittextarr[11].Text, out fconsvalarr[12]))
+                fconsvalarr[12] = -float.MaxValue;
+            iselected = spinner2.SelectedItemPosition - 1;
+            refresh();
+        }
+
+        // The w/w% of a second density, found on its own: [13] holds it only for the search.
+        void residualdensitychanged()
+        {
+            if (GlobalVariables.conscalcfocus == 0)
+                return;
+            textviewarr[4].Text = "";
+            if (double.TryParse(edittextarr[12].Text, out fconsvalarr[13]) && fconsvalarr[13] >= 0 && conscalcinbpair > 2 && conscalcfw > 0
+                && concentrationcalculator.iconscalcdensitY(0, conscalcinbpair, 0, 0, conscalcfw, fwtodarr, fcubwtod, fconsvalarr) == 0)
+                textviewarr[4].Text = String.Format("{0:G6}", fconsvalarr[13]);
+            fconsvalarr[13] = -1;
         }
 
         // Writes the results into every field but the one being typed, without running their

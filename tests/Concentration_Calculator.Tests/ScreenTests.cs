@@ -91,5 +91,41 @@ namespace Concentration_Calculator.Tests
                 CultureInfo.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void AStockGivesTheDilutionOrSaysWhyNot()
+        {
+            var screen = new Screen();
+            screen.Save("NaCl", "58.44", Solution.NaCl);
+            screen.Type("editText1", "5");
+            screen.Type("editText9", "100");
+            screen.Type("editText11", "20");
+            Assert.Equal("", screen.Text("textView3"));
+            screen.Pick("spinner2", 3);
+            Assert.Contains("add 22.5219 mL NaCl stock conc. Add water until 100 mL", screen.Text("textView3"));
+            Assert.Contains("add 25.8506 g NaCl stock conc. Add water until 103.403 g", screen.Text("textView3"));
+            screen.Pick("spinner2", 2);
+            screen.Type("editText11", "4.2779");
+            Assert.Contains("add 22.5219 mL NaCl", screen.Text("textView3"));
+            screen.Pick("spinner2", 3);
+            foreach (var (stock, text) in new[] { ("3", "Stock concentration to low!"), ("40", "Stock concentration outside valid range!"), ("x", "Illegal number!"), ("", "") })
+            {
+                screen.Type("editText11", stock);
+                Assert.Equal(text, screen.Text("textView3"));
+            }
+        }
+
+        [Fact]
+        public void AResidualDensityIsConvertedOnItsOwn()
+        {
+            var screen = new Screen();
+            screen.Save("Acetic", "60.05", Solution.Acetic);
+            screen.Type("editText1", "50");
+            screen.Type("editText12", "1.06");
+            Assert.Equal("53.2917", screen.Text("textView4"));
+            Assert.Equal(new[] { "50", "1.05758" }, Fields(screen, 1, 4));
+            screen.Type("editText12", "1.3");
+            Assert.Equal("", screen.Text("textView4"));
+        }
     }
 }
