@@ -95,6 +95,8 @@ namespace Concentration_Calculator
         {
             if (GlobalVariables.conscalcfocus == 0)
                 return;
+            // The typed text stands for the field when a later error keeps it as the base.
+            sconscalcouttxt[i] = edittextarr[i].Text;
             concentrationcalculator.iconscalclastchanged(i, conscalcchangearr, conscalcerrorstatus, fconsvalarr);
             if (i <= 6)
                 conscalcerrorstatus[i] = concentrationcalculator.iconscalcconcentrationS(edittextarr[i].Text, 1, i, conscalcinbpair, conscalcchangearr, conscalcfw,

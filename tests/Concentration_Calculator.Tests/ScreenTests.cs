@@ -65,6 +65,9 @@ namespace Concentration_Calculator.Tests
             Assert.Equal("Calculation status: OUT OF RANGE", screen.Text("textView1"));
             screen.Type("editText1", "abc");
             Assert.Equal("Calculation status: ILLEGAL NUMBER", screen.Text("textView1"));
+            screen.Type("editText1", "10");
+            screen.Type("editText9", "x");
+            Assert.Equal(new[] { "Calculation status: ILLEGAL NUMBER", "10" }, new[] { screen.Text("textView1"), screen.Text("editText1") });
             screen.Save("Two", "58.44", "0 1 10 1.1");
             screen.Type("editText1", "5");
             Assert.Equal("Calculation status: TO FEW POINTS", screen.Text("textView1"));
