@@ -202,10 +202,10 @@ namespace Concentration_Calculations
        internal static Int32 iconscalcdensitY(Int32 imodus, Int32 conscalcinbpair, double fmindens, double fmaxdens, double conscalcfw, double[,] fwtodarr, double[,] fcubwtod, double[] fconsvalarr)
         {
             Int32 functionReturnValue = 0;
-            double densestimate = 0, densindex = 0, doublecons = 0, solventvariablevalue = 0;
+            double densestimate = 0, seconddens = 0, bestcons = 0, consstep = 0;
             Int32 i = 0, j = 0;
             Int32 minindex = 1, maxindex = 1;
-            double focus = 0, mean, meanindex;
+            double bestdens = 0, firstcons, firstdens;
             // This block needs at least 3 table points and a positive conscalcfw. Otherwise
             // nothing is changed and 0 is returned.
             if (conscalcinbpair > 2 && conscalcfw > 0)       /*check if the spline exists*/
@@ -215,11 +215,10 @@ namespace Concentration_Calculations
                 int startindex = 0, endindex = 0;
                 int functiontype = 0; double estdensity;
                 double x1start = 0, x1end = 0, x2start = 0, x2end = 0;
-                double x1estimate = 0, denstoconvert = 0, densitytoconvert = 0;
+                double x1estimate = 0, conssample = 0, secondcons = 0;
                 double foundpoint = -1, firstpoint = -1;
-                double minfindvalue; double minfind = 1e+30;
-                double a3, b2, c1, densuse, densalt, densusevalue, densaltvalue, roundeddens;
-                double timestep = conscalcfw;
+                double swapvalue; double minfind = 1e+30;
+                double a3, b2, c1, dxuse, dxalt, densusevalue, densaltvalue, roundeddens;
                 // -1 means there is no second match. The text output checks for a value of 0 or
                 // more.
                 fconsvalarr[18] = -1; //reset double density solution
@@ -243,28 +242,28 @@ namespace Concentration_Calculations
                     for (x1estimate = fwtodarr[0, 0]; x1estimate <= fwtodarr[0, conscalcinbpair - 1] + 0.1; x1estimate += 0.1)
                     {
                         if (x1estimate <= fwtodarr[0, conscalcinbpair - 1])
-                            denstoconvert = x1estimate;
+                            conssample = x1estimate;
                         else
-                            denstoconvert = fwtodarr[0, conscalcinbpair - 1];
+                            conssample = fwtodarr[0, conscalcinbpair - 1];
 
                         i = 0;
                         // Segment lookup. The last valid segment is conscalcinbpair-2, so values
                         // beyond the table extrapolate the last cubic.
-                        while (i <= conscalcinbpair - 3 && fwtodarr[0, i + 1] <= denstoconvert)
+                        while (i <= conscalcinbpair - 3 && fwtodarr[0, i + 1] <= conssample)
                             i++;
-                        densestimate = fcubwtod[3, i] * Math.Pow((denstoconvert - fwtodarr[0, i]), 3) + fcubwtod[2, i] * Math.Pow((denstoconvert - fwtodarr[0, i]), 2) + fcubwtod[1, i] * ((denstoconvert - fwtodarr[0, i])) + fcubwtod[0, i];
+                        densestimate = fcubwtod[3, i] * Math.Pow((conssample - fwtodarr[0, i]), 3) + fcubwtod[2, i] * Math.Pow((conssample - fwtodarr[0, i]), 2) + fcubwtod[1, i] * ((conssample - fwtodarr[0, i])) + fcubwtod[0, i];
 
                         if (Math.Abs(estdensity - densestimate) < minfind)
                         {
                             // In pass 0 firstpoint is -1, so this test only excludes points when
                             // the x values are near -1.
-                            if (denstoconvert < firstpoint - 0.1 || denstoconvert > firstpoint + 0.1)
+                            if (conssample < firstpoint - 0.1 || conssample > firstpoint + 0.1)
                             {
-                                foundpoint = denstoconvert;
+                                foundpoint = conssample;
                                 minfind = Math.Abs(estdensity - densestimate);
                                 endindex = i;
-                                x2start = denstoconvert - 0.1;
-                                x2end = denstoconvert + 0.1;
+                                x2start = conssample - 0.1;
+                                x2end = conssample + 0.1;
                             }
                         }
                         if (j == 0)
@@ -330,12 +329,12 @@ namespace Concentration_Calculations
                     a3 = 3 * fcubwtod[3, i];
                     b2 = 2 * fcubwtod[2, i];
                     c1 = fcubwtod[1, i];
-                    densuse = (-b2 + Math.Sqrt(Math.Pow(b2, 2) - 4 * a3 * c1)) / (2 * a3);
-                    densalt = (-b2 - Math.Sqrt(Math.Pow(b2, 2) - 4 * a3 * c1)) / (2 * a3);
-                    densusevalue = fcubwtod[3, i] * Math.Pow(densuse, 3) + fcubwtod[2, i] * Math.Pow(densuse, 2) + fcubwtod[1, i] * densuse + fcubwtod[0, i];
-                    densaltvalue = fcubwtod[3, i] * Math.Pow(densalt, 3) + fcubwtod[2, i] * Math.Pow(densalt, 2) + fcubwtod[1, i] * densalt + fcubwtod[0, i];
+                    dxuse = (-b2 + Math.Sqrt(Math.Pow(b2, 2) - 4 * a3 * c1)) / (2 * a3);
+                    dxalt = (-b2 - Math.Sqrt(Math.Pow(b2, 2) - 4 * a3 * c1)) / (2 * a3);
+                    densusevalue = fcubwtod[3, i] * Math.Pow(dxuse, 3) + fcubwtod[2, i] * Math.Pow(dxuse, 2) + fcubwtod[1, i] * dxuse + fcubwtod[0, i];
+                    densaltvalue = fcubwtod[3, i] * Math.Pow(dxalt, 3) + fcubwtod[2, i] * Math.Pow(dxalt, 2) + fcubwtod[1, i] * dxalt + fcubwtod[0, i];
 
-                    if (densalt >= fwtodarr[0, 0] && densalt <= fwtodarr[0, conscalcinbpair - 1])
+                    if (dxalt >= fwtodarr[0, 0] && dxalt <= fwtodarr[0, conscalcinbpair - 1])
                     {
                         // The extremum is rounded to 4 decimals, inward for a peak and outward for
                         // a trough. Example: 1.23456 at a maximum becomes 1.2345.
@@ -367,43 +366,42 @@ namespace Concentration_Calculations
                         fmindens = fwtodarr[1, j];
                 }
                 //begin calculate concentration for a box
-                solventvariablevalue = 0.0001;
+                consstep = 0.0001;
                 i = startindex;
-                denstoconvert = x1start;
+                conssample = x1start;
                 minfind = 1e+30;
 
-                while (denstoconvert <= x1end)
+                while (conssample <= x1end)
                 {
-                    densestimate = fcubwtod[3, i] * Math.Pow((denstoconvert - fwtodarr[0, i]), 3) + fcubwtod[2, i] * Math.Pow(((denstoconvert - fwtodarr[0, i])), 2) + fcubwtod[1, i] * (((denstoconvert - fwtodarr[0, i]))) + fcubwtod[0, i];
+                    densestimate = fcubwtod[3, i] * Math.Pow((conssample - fwtodarr[0, i]), 3) + fcubwtod[2, i] * Math.Pow(((conssample - fwtodarr[0, i])), 2) + fcubwtod[1, i] * (((conssample - fwtodarr[0, i]))) + fcubwtod[0, i];
                     if (Math.Abs(densestimate - estdensity) < minfind)
                     {
-                        doublecons = denstoconvert;
-                        focus = densestimate;
+                        bestcons = conssample;
+                        bestdens = densestimate;
                         minfind = Math.Abs(densestimate - estdensity);
                     }
-                    denstoconvert += solventvariablevalue;
+                    conssample += consstep;
                 }
-                // meanindex holds the density and mean holds the w/w% of the first solution.
-                meanindex = focus; mean = doublecons;
+                firstdens = bestdens; firstcons = bestcons;
 
                 if (functiontype == 1)
                 {
                     i = endindex;
-                    denstoconvert = x2start;
+                    conssample = x2start;
                     minfind = 1e+30;
-                    while (denstoconvert <= x2end)
+                    while (conssample <= x2end)
                     {
-                        densestimate = fcubwtod[3, i] * Math.Pow((denstoconvert - fwtodarr[0, i]), 3) + fcubwtod[2, i] * Math.Pow(((denstoconvert - fwtodarr[0, i])), 2) + fcubwtod[1, i] * (((denstoconvert - fwtodarr[0, i]))) + fcubwtod[0, i];
+                        densestimate = fcubwtod[3, i] * Math.Pow((conssample - fwtodarr[0, i]), 3) + fcubwtod[2, i] * Math.Pow(((conssample - fwtodarr[0, i])), 2) + fcubwtod[1, i] * (((conssample - fwtodarr[0, i]))) + fcubwtod[0, i];
                         if (Math.Abs(densestimate - estdensity) < minfind)
                         {
-                            doublecons = denstoconvert;
-                            focus = densestimate;
+                            bestcons = conssample;
+                            bestdens = densestimate;
                             minfind = Math.Abs(densestimate - estdensity);
                         }
-                        denstoconvert += solventvariablevalue;
+                        conssample += consstep;
                     }
-                    densindex = focus;
-                    densitytoconvert = doublecons;
+                    seconddens = bestdens;
+                    secondcons = bestcons;
                     //end box calc
                 }
                 fconsvalarr[16] = fmindens; fconsvalarr[17] = fmaxdens;
@@ -414,28 +412,28 @@ namespace Concentration_Calculations
 
                         // Puts the lower concentration first, so [1] gets the smaller root and
                         // [18] the larger.
-                        if (functiontype == 1 && densitytoconvert < mean)
+                        if (functiontype == 1 && secondcons < firstcons)
                         {
-                            minfindvalue = mean; mean = densitytoconvert; densitytoconvert = minfindvalue;
-                            minfindvalue = meanindex; meanindex = densindex; densindex = minfindvalue;
+                            swapvalue = firstcons; firstcons = secondcons; secondcons = swapvalue;
+                            swapvalue = firstdens; firstdens = seconddens; seconddens = swapvalue;
                         }
                         // When [13] holds a residual density, it is replaced by the concentration
                         // and the other fields are left as they are.
                         if (fconsvalarr[13] > -1)
-                            fconsvalarr[13] = mean;
+                            fconsvalarr[13] = firstcons;
                         else
                         {
-                            fconsvalarr[1] = mean;
+                            fconsvalarr[1] = firstcons;
                             if (functiontype != 0)
-                                fconsvalarr[18] = densitytoconvert;
-                            fconsvalarr[2] = mean * meanindex;
-                            fconsvalarr[3] = mean * meanindex * 10.0 / timestep;
+                                fconsvalarr[18] = secondcons;
+                            fconsvalarr[2] = firstcons * firstdens;
+                            fconsvalarr[3] = firstcons * firstdens * 10.0 / conscalcfw;
                             // Molality from w/w%: 1000*(w/(100-w))/fw. Example: 10% with fw 58.44
                             // gives 1000*(0.1111)/58.44 ≈ 1.901 mol/kg.
-                            fconsvalarr[5] = 1000.0 * (100.0 / (100.0 - mean) - 1.0) / timestep;
+                            fconsvalarr[5] = 1000.0 * (100.0 / (100.0 - firstcons) - 1.0) / conscalcfw;
                             // Mole fraction, with 18.0153 as the molar mass of water. The
                             // denominator is w plus the water moles scaled by fw.
-                            fconsvalarr[6] = mean / (mean + timestep / 18.0153 * 100 - timestep / 18.0153 * mean);
+                            fconsvalarr[6] = firstcons / (firstcons + conscalcfw / 18.0153 * 100 - conscalcfw / 18.0153 * firstcons);
 
                         }
                     }
@@ -560,12 +558,9 @@ namespace Concentration_Calculations
                 if (conscalcfocus == 4)      /*CALCULATE PROPER VALUES FOR THE CONSTANTS THAT WERE NOT INPUT*/
                                              /*BASED ON THE DENSITY OF THE INPUT VALUE*/
                 {
-                    {
-                        double s = 0, aa = 0;
-                        // The two zero arguments are never read; the density search finds its own
-                        // range.
-                        iconscalcdensitY(0, conscalcinbpair, aa, s, conscalcfw, fwtodarr, fcubwtod, fconsvalarr);
-                    }
+                    // The two zero arguments are never read; the density search finds its own
+                    // range.
+                    iconscalcdensitY(0, conscalcinbpair, 0, 0, conscalcfw, fwtodarr, fcubwtod, fconsvalarr);
                 }
                 if (conscalcfocus == 5)  
                 {
