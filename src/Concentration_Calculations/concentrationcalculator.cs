@@ -1327,14 +1327,14 @@ namespace Concentration_Calculations
         {
             Int32 iconsdilutiontexT = 0;
             var iconerr = 0; var j = 0;
-            double fstockdouble = 0, focdouble = 0, fconcvol = 0, fconcwt = 0, fconcmass = 0, fdensity = 0, fspline = 0, fspline1 = 0;
+            double fstockdouble = 0, ftargetdouble = 0, fconcvol = 0, fstockvol = 0, fstockmass = 0, fvolume = 0, fdensity = 0, fstockdensity = 0;
 
             if (fconsvalarr[12] != float.MaxValue)
             {
                 fstockdouble = fconsvalarr[12];    /* stock concentration input value */
-                fdensity = fconsvalarr[9];
-                focdouble = fconsvalarr[3];        /* conc mg/l */
-                fspline = fconsvalarr[4];          /* density */
+                fvolume = fconsvalarr[9];
+                ftargetdouble = fconsvalarr[3];        /* conc mg/l */
+                fdensity = fconsvalarr[4];          /* density */
                 if (fstockdouble != -float.MaxValue && conscalcfw > 0)
                 {
                     if (iselected == 0)    /* mg/l input */
@@ -1345,12 +1345,12 @@ namespace Concentration_Calculations
                             j = 0;
                             while (j <= conscalcinbpair - 3 && fmtodarr[0, j + 1] <= fconcvol)
                                 j++;
-                            fspline1 = fcubmtod[3, j] * Math.Pow((fconcvol - fmtodarr[0, j]), 3) + fcubmtod[2, j] * Math.Pow((fconcvol - fmtodarr[0, j]), 2) + fcubmtod[1, j] * ((fconcvol - fmtodarr[0, j])) + fcubmtod[0, j];
+                            fstockdensity = fcubmtod[3, j] * Math.Pow((fconcvol - fmtodarr[0, j]), 3) + fcubmtod[2, j] * Math.Pow((fconcvol - fmtodarr[0, j]), 2) + fcubmtod[1, j] * ((fconcvol - fmtodarr[0, j])) + fcubmtod[0, j];
                             // Volume from mg/L: target mg/L times volume divided by stock mg/L.
                             // Example: 1 over 10 with 100 mL gives 10 mL; its mass uses the stock
                             // density.
-                            fconcwt = focdouble * fdensity / fstockdouble;
-                            fconcmass = fconcwt * fspline1;
+                            fstockvol = ftargetdouble * fvolume / fstockdouble;
+                            fstockmass = fstockvol * fstockdensity;
                         }
                         else
                             iconerr = 1;
@@ -1365,8 +1365,8 @@ namespace Concentration_Calculations
 
                             while (j <= conscalcinbpair - 3 && fwtodarr[0, j + 1] <= fconcvol)
                                 j++;
-                            fspline1 = fcubwtod[3, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 3) + fcubwtod[2, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 2) + fcubwtod[1, j] * ((fconcvol - fwtodarr[0, j])) + fcubwtod[0, j];
-                            focdouble = fconsvalarr[1];
+                            fstockdensity = fcubwtod[3, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 3) + fcubwtod[2, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 2) + fcubwtod[1, j] * ((fconcvol - fwtodarr[0, j])) + fcubwtod[0, j];
+                            ftargetdouble = fconsvalarr[1];
                             fstockdouble = fconcvol;
                         }
                         else
@@ -1380,8 +1380,8 @@ namespace Concentration_Calculations
                             j = 0;
                             while (j <= conscalcinbpair - 3 && fwtodarr[0, j + 1] <= fconcvol)
                                 j++;
-                            fspline1 = fcubwtod[3, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 3) + fcubwtod[2, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 2) + fcubwtod[1, j] * ((fconcvol - fwtodarr[0, j])) + fcubwtod[0, j];
-                            focdouble = fconsvalarr[1];
+                            fstockdensity = fcubwtod[3, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 3) + fcubwtod[2, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 2) + fcubwtod[1, j] * ((fconcvol - fwtodarr[0, j])) + fcubwtod[0, j];
+                            ftargetdouble = fconsvalarr[1];
                         }
                         else
                             iconerr = 1;
@@ -1394,10 +1394,10 @@ namespace Concentration_Calculations
                             j = 0;
                             while (j <= conscalcinbpair - 3 && fwvtodarr[0, j + 1] <= fconcvol)
                                 j++;
-                            fspline1 = fcubwvtod[3, j] * Math.Pow((fconcvol - fwvtodarr[0, j]), 3) + fcubwvtod[2, j] * Math.Pow((fconcvol - fwvtodarr[0, j]), 2) + fcubwvtod[1,
+                            fstockdensity = fcubwvtod[3, j] * Math.Pow((fconcvol - fwvtodarr[0, j]), 3) + fcubwvtod[2, j] * Math.Pow((fconcvol - fwvtodarr[0, j]), 2) + fcubwvtod[1,
     j] * ((fconcvol - fwvtodarr[0, j])) + fcubwvtod[0, j];
-                            focdouble = fconsvalarr[1];
-                            fstockdouble = fconcvol / fspline1;
+                            ftargetdouble = fconsvalarr[1];
+                            fstockdouble = fconcvol / fstockdensity;
                         }
                         else
                             iconerr = 1;
@@ -1411,42 +1411,42 @@ namespace Concentration_Calculations
   
                             while (j <= conscalcinbpair - 3 && fwtodarr[0, j + 1] <= fconcvol)
                                 j++;
-                            fspline1 = fcubwtod[3, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 3) + fcubwtod[2, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 2) + fcubwtod[1, j] * ((fconcvol - fwtodarr[0, j])) + fcubwtod[0, j];
+                            fstockdensity = fcubwtod[3, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 3) + fcubwtod[2, j] * Math.Pow((fconcvol - fwtodarr[0, j]), 2) + fcubwtod[1, j] * ((fconcvol - fwtodarr[0, j])) + fcubwtod[0, j];
                             fstockdouble = fconcvol;
-                            focdouble = fconsvalarr[1];
+                            ftargetdouble = fconsvalarr[1];
                         }
                         else
                             iconerr = 1;
                     }
 
-                    if (fstockdouble > 0 && focdouble > 0 && fdensity > 0 && iconerr == 0 && fspline >= fconsvalarr[16] && fspline <= fconsvalarr[17])
+                    if (fstockdouble > 0 && ftargetdouble > 0 && fvolume > 0 && iconerr == 0 && fdensity >= fconsvalarr[16] && fdensity <= fconsvalarr[17])
                     {
                         if (iselected > 0)
                         {
                             // Mass of stock = target mass * target w/w% / stock w/w%. Example: 105
                             // g at 10% from a 30% stock gives 35 g; the volume is that divided by
                             // the stock density.
-                            fconcmass = fdensity * fspline * focdouble / fstockdouble;
-                            fconcwt = fconcmass / fspline1;
+                            fstockmass = fvolume * fdensity * ftargetdouble / fstockdouble;
+                            fstockvol = fstockmass / fstockdensity;
                         }
                         // The stock must be at least as strong as the target, within a relative
                         // 1e-6, and must fit within the final volume and mass.
-                        if (fstockdouble >= focdouble - focdouble / 1e+06 && fconcwt <= fdensity && fconcmass <= fspline * fdensity)
+                        if (fstockdouble >= ftargetdouble - ftargetdouble / 1e+06 && fstockvol <= fvolume && fstockmass <= fdensity * fvolume)
                         {
                             double fwatervol = 0;
                             double fwatermass = 0;
-                            double ftotalmass = fspline * fdensity;
+                            double ftotalmass = fdensity * fvolume;
                             // Water to add first is about 80% of the remaining volume, truncated
                             // to one significant digit. Example: 70 mL remaining gives 56, which
                             // becomes 50.
-                            fwatervol = Math.Pow(10, Math.Floor(Math.Log10((fdensity - fconcwt) / 100.0 * 80.0))) * Math.Floor((fdensity - fconcwt) / 100.0 * 80.0 / Math.Pow(10, Math.Floor(Math.Log10((fdensity - fconcwt) / 100.0 * 80.0))));
-                            fwatermass = Math.Pow(10, Math.Floor(Math.Log10((fspline * fdensity - fconcmass) / 100.0 * 80.0))) * Math.Floor((fspline * fdensity - fconcmass) / 100.0 * 80.0 / Math.Pow(10, Math.Floor(Math.Log10((fspline * fdensity - fconcmass) / 100.0 * 80.0))));
+                            fwatervol = Math.Pow(10, Math.Floor(Math.Log10((fvolume - fstockvol) / 100.0 * 80.0))) * Math.Floor((fvolume - fstockvol) / 100.0 * 80.0 / Math.Pow(10, Math.Floor(Math.Log10((fvolume - fstockvol) / 100.0 * 80.0))));
+                            fwatermass = Math.Pow(10, Math.Floor(Math.Log10((fdensity * fvolume - fstockmass) / 100.0 * 80.0))) * Math.Floor((fdensity * fvolume - fstockmass) / 100.0 * 80.0 / Math.Pow(10, Math.Floor(Math.Log10((fdensity * fvolume - fstockmass) / 100.0 * 80.0))));
                             if (fwatervol > 0)
                             {
                                 if (ilanguage == 47)
-                                    dilutiontext[0] = "       ******** Volumfortynning ********\r\nOverfør omtrent " + string.Format("{0:G6}", fwatervol) + " mL vann til en målekolbe og tilsett " + string.Format("{0:G6}", fconcwt) + " mL " + dilutiontext[1] + " konsentrat. Tilsett vann til " + string.Format("{0:G6}", fdensity) + " mL\n" + "       ******** Massefortynning ********\nOverfør omtrent " + string.Format("{0:G6}", fwatermass) + " g vann til en kolbe og tilsett " + string.Format("{0:G6}", fconcmass) + " g " + dilutiontext[1] + " konsentrat. Tilsett vann til " + string.Format("{0:G6}", ftotalmass) + " g";
+                                    dilutiontext[0] = "       ******** Volumfortynning ********\r\nOverfør omtrent " + string.Format("{0:G6}", fwatervol) + " mL vann til en målekolbe og tilsett " + string.Format("{0:G6}", fstockvol) + " mL " + dilutiontext[1] + " konsentrat. Tilsett vann til " + string.Format("{0:G6}", fvolume) + " mL\n" + "       ******** Massefortynning ********\nOverfør omtrent " + string.Format("{0:G6}", fwatermass) + " g vann til en kolbe og tilsett " + string.Format("{0:G6}", fstockmass) + " g " + dilutiontext[1] + " konsentrat. Tilsett vann til " + string.Format("{0:G6}", ftotalmass) + " g";
                                 else
-                                    dilutiontext[0] = "       ******** Dilution by volume ********\r\nPut about " + string.Format("{0:G6}", fwatervol) + " mL of water into a flask and add " + string.Format("{0:G6}", fconcwt) + " mL " + dilutiontext[1] + " stock conc. Add water until " + string.Format("{0:G6}", fdensity) + " mL\n" + "       ******** Dilution by mass ********\nPut about " + string.Format("{0:G6}", fwatermass) + " g of water into a flask and add " + string.Format("{0:G6}", fconcmass) + " g " + dilutiontext[1] + " stock conc. Add water until " + string.Format("{0:G6}", ftotalmass) + " g";
+                                    dilutiontext[0] = "       ******** Dilution by volume ********\r\nPut about " + string.Format("{0:G6}", fwatervol) + " mL of water into a flask and add " + string.Format("{0:G6}", fstockvol) + " mL " + dilutiontext[1] + " stock conc. Add water until " + string.Format("{0:G6}", fvolume) + " mL\n" + "       ******** Dilution by mass ********\nPut about " + string.Format("{0:G6}", fwatermass) + " g of water into a flask and add " + string.Format("{0:G6}", fstockmass) + " g " + dilutiontext[1] + " stock conc. Add water until " + string.Format("{0:G6}", ftotalmass) + " g";
                             }
                             else
                             {
