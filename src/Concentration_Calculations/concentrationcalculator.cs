@@ -679,7 +679,6 @@ namespace Concentration_Calculations
        internal static Int32 iconscalctextoutpuT(string[] txt, string[] serrtxt, string[] sconscalcouttxt, Int32 ilanguage, Int32 iconscalcdilutedselected,
             Int32 conscalcinbpair, Int32[] conscalcchangearr, Int32[] conscalcerrorstatus, double conscalcfw, double[,] fwtodarr, double[,] fmtodarr, double[,] fwvtodarr, double[,] fcubwtod, double[,] fcubmtod, double[,] fcubwvtod, double[] fconsvalarr)
         {
-            Int32 iconscalctextoutpuT ;
             Int32 i;
             txt[0] = "";
             string[] s = new string[9];
@@ -814,8 +813,7 @@ namespace Concentration_Calculations
                 sconscalcouttxt[5] = "";
             if (conscalcchangearr[1] == 4 && fconsvalarr[4] == float.MaxValue)
                 serrtxt[0] = s[0];
-            iconscalctextoutpuT = errstdil;
-            return iconscalctextoutpuT;
+            return errstdil;
         }
        /// <summary>
        /// Records i as the field just edited and picks the base field [0] to calculate from. The
@@ -888,7 +886,6 @@ namespace Concentration_Calculations
        internal static Int32 iconscalcamountS(string numbstr, Int32 conscalcfocus, Int32 conscalcinbpair, Int32[] conscalcchangearr,  
            Int32[] conscalcerrorstatus, double conscalcfw, double[,] fwtodarr, double[,] fmtodarr, double[,] fwvtodarr, double[,] fcubwtod, double[,] fcubmtod, double[,] fcubwvtod, double[] fconsvalarr)
         {
-            Int32 iconscalcamountS = 0;
             Int32 errorst1 = 0;
             Int32 focusedwrked;
             focusedwrked = 0;
@@ -974,8 +971,7 @@ namespace Concentration_Calculations
 
             }
      
-            iconscalcamountS = errorst1;
-            return iconscalcamountS;
+            return errorst1;
         }
        /// <summary>
        /// Resets the state. Mode 1 also clears the tables and their splines for 403 points. [12] =
@@ -985,7 +981,6 @@ namespace Concentration_Calculations
        internal static Int32 iconscalcclearvarS(Int32 mode, string[] sconscalcouttxt, string[] strerrtxtarrconscalc, string[] strarrfileparametersconscalc, string[] strarrfilecontentlistconscalc,
            string[] strtxtoutarrconscalc, string[] strdilutiontextroutconscalc, Int32 focusedchangedarr, Int32[] conscalcchangearr, Int32[] conscalcerrorstatus, double[] fconsvalarr, double[,] darrconscalc, double[,] dxyarrconscalc, double[,] fwtodarr, double[,] fmtodarr, double[,] fwvtodarr, double[,] fcubwtod,double[,] fcubmtod, double[,] fcubwvtod)
         {
-            Int32 iconscalcclearvarS = 0;
             Int32 focused = 0, i = 0;
             for (focused = 0; focused < 2;   focused++)
             {
@@ -1025,7 +1020,7 @@ namespace Concentration_Calculations
                         fcubwvtod[i, focused] = 0;
                     }
             }
-            return iconscalcclearvarS;
+            return 0;
         }
        /// <summary>
        /// Parses numbstr into fconsvalarr[conscalcfocus] and returns 1 if parsing fails or the
@@ -1033,22 +1028,21 @@ namespace Concentration_Calculations
        /// </summary>
        internal static Int32 iconscalcnumbererrchecK(string numbstr, double[] fconsvalarr, Int32 conscalcfocus)
         {
-            Int32 iconscalcnumbererrchecK = 0;
+            Int32 numbererror = 0;
             double fdouble = 0;
            
-            string i = numbstr;
-            if (double.TryParse(i, out fdouble))
-                fconsvalarr[conscalcfocus] = Convert.ToDouble(i);
+            if (double.TryParse(numbstr, out fdouble))
+                fconsvalarr[conscalcfocus] = fdouble;
             else
             {
-                iconscalcnumbererrchecK = 1;
+                numbererror = 1;
             }
             if (fconsvalarr[conscalcfocus] < 0)
             {
-                iconscalcnumbererrchecK = 1;
+                numbererror = 1;
                 fconsvalarr[conscalcfocus] = 0;   /*PROTECT AGAINST NEGATIVE NUMBERS INPUT*/
             }
-            return iconscalcnumbererrchecK;
+            return numbererror;
         }
        /// <summary>
        /// Parses free text into pairs. Every character outside '+' to '9' (other than E/e), and
@@ -1058,7 +1052,6 @@ namespace Concentration_Calculations
        /// </summary>
        internal static Int32 itxttotwodimentionaldoublearR(string[] steststrarr, string text, double[,] xyarr)
         {//Converts txt to x y coordinates 
-            Int32 itxttotwodimentionaldoublearR = 0;
             // used to convert strings like 0 0 \n 0.12 0.234 \n to 2 dimentional table of doubles
             // The separator added at the end lets the last number be read whole.
             string fstr = text + "\a";
@@ -1101,7 +1094,7 @@ namespace Concentration_Calculations
                         }/*end xy coord*/
                         if (numbstr.Length > 0)
                         {
-                            xyarr[counterdoub, counterval] = Convert.ToDouble(numbstr);
+                            xyarr[counterdoub, counterval] = doublevalue;
                         }
                     }
                     else
@@ -1111,8 +1104,7 @@ namespace Concentration_Calculations
                 if (pos > i - 2)
                     ftotal = 1;
             }
-            itxttotwodimentionaldoublearR = counterval + 1;
-            return itxttotwodimentionaldoublearR;
+            return counterval + 1;
         }
        /// <summary>
        /// Handles a record file in which each record starts with '\' at the start of a line, has
@@ -1325,7 +1317,6 @@ namespace Concentration_Calculations
        /// </summary>
        internal static Int32 iconsdilutiontexT(string[] dilutiontext, Int32 iselected, Int32 ilanguage, Int32 conscalcinbpair, double conscalcfw, double[,] fwtodarr, double[,] fmtodarr, double[,] fwvtodarr, double[,] fcubwtod, double[,] fcubmtod, double[,] fcubwvtod, double[] fconsvalarr)
         {
-            Int32 iconsdilutiontexT = 0;
             var iconerr = 0; var j = 0;
             double fstockdouble = 0, ftargetdouble = 0, fconcvol = 0, fstockvol = 0, fstockmass = 0, fvolume = 0, fdensity = 0, fstockdensity = 0;
 
@@ -1506,8 +1497,7 @@ namespace Concentration_Calculations
                     dilutiontext[0] = "";
             }
 
-            iconsdilutiontexT = iconerr;
-            return iconsdilutiontexT;
+            return iconerr;
         }
         /// <summary>
         /// Lists the first line after each '\' record start, which is the record title, and returns
@@ -1516,7 +1506,7 @@ namespace Concentration_Calculations
         /// </summary>
         internal static Int32 createfilecontentlistS(string datafilestr, string[] datafilelistsarr)
         {
-            Int32 createfilecontentlistS = 0;//count
+            Int32 count = 0;
             Int32 i = 0, listpos = 0;
 
             i = datafilestr.Length - 5;
@@ -1534,13 +1524,13 @@ namespace Concentration_Calculations
                     if (minusonepos + 1 + (ii - minusonepos - 2) < i)
                     {
                         datafilelistsarr[listpos++] = datafilestr.Substring(minusonepos + 1, ii-minusonepos-2);
-                        createfilecontentlistS += 1;
+                        count += 1;
                     }
                 }
             }
 
 
-            return createfilecontentlistS;
+            return count;
         }
     }
 }
