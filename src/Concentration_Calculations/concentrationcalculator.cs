@@ -887,8 +887,8 @@ namespace Concentration_Calculations
            Int32[] conscalcerrorstatus, double conscalcfw, double[,] fwtodarr, double[,] fmtodarr, double[,] fwvtodarr, double[,] fcubwtod, double[,] fcubmtod, double[,] fcubwvtod, double[] fconsvalarr)
         {
             Int32 errorst1 = 0;
-            Int32 focusedwrked;
-            focusedwrked = 0;
+            Int32 conserrorst;
+            conserrorst = 0;
             if (conscalcchangearr[0] > 6 && conscalcchangearr[0] < 11)
                 conscalcerrorstatus[conscalcchangearr[0]] = 0;/*free the limit that can now be recalculated*/
 
@@ -916,7 +916,7 @@ namespace Concentration_Calculations
                         fconsvalarr[3] = fconsvalarr[8] / (fconsvalarr[9] / 1000.0);
                         // numbstrtestflag 0 makes the call use the value already in [3] and not
                         // parse numbstr again.
-                        focusedwrked = iconscalcconcentrationS(numbstr, 0, 3, conscalcinbpair, conscalcchangearr,
+                        conserrorst = iconscalcconcentrationS(numbstr, 0, 3, conscalcinbpair, conscalcchangearr,
                             conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
                         fconsvalarr[10] = fconsvalarr[9] * fconsvalarr[4];
                     }
@@ -924,7 +924,7 @@ namespace Concentration_Calculations
                     {
                         // Mass over total mass times 100 gives w/w%.
                         fconsvalarr[1] = 100 * fconsvalarr[7] / fconsvalarr[10];
-                        focusedwrked = iconscalcconcentrationS(numbstr, 0, 1, conscalcinbpair, conscalcchangearr,
+                        conserrorst = iconscalcconcentrationS(numbstr, 0, 1, conscalcinbpair, conscalcchangearr,
                             conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
                         fconsvalarr[9] = fconsvalarr[10] / fconsvalarr[4];
                     }
@@ -939,7 +939,7 @@ namespace Concentration_Calculations
                     if (conscalcchangearr[0] == 7 || conscalcchangearr[0] == 8)
                     {
                         fconsvalarr[3] = fconsvalarr[8] / (fconsvalarr[9] * .001);
-                        focusedwrked = iconscalcconcentrationS(numbstr, 0, 3, conscalcinbpair, conscalcchangearr,
+                        conserrorst = iconscalcconcentrationS(numbstr, 0, 3, conscalcinbpair, conscalcchangearr,
                             conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
                         fconsvalarr[10] = fconsvalarr[9] * fconsvalarr[4];
                     }
@@ -955,7 +955,7 @@ namespace Concentration_Calculations
                     if (conscalcchangearr[0] == 7 || conscalcchangearr[0] == 8)
                     {
                         fconsvalarr[1] = 100 * fconsvalarr[7] / fconsvalarr[10] ;
-                        focusedwrked = iconscalcconcentrationS(numbstr, 0, 1, conscalcinbpair, conscalcchangearr,
+                        conserrorst = iconscalcconcentrationS(numbstr, 0, 1, conscalcinbpair, conscalcchangearr,
                             conscalcfw, fwtodarr, fmtodarr, fwvtodarr, fcubwtod, fcubmtod, fcubwvtod, fconsvalarr);
                         fconsvalarr[9] = fconsvalarr[10] / /*DENSITET DIVIDERT MED*/ fconsvalarr[4];
                     }
@@ -966,8 +966,8 @@ namespace Concentration_Calculations
                         fconsvalarr[8] = fconsvalarr[7] / conscalcfw;
                     }
                 }
-                if (focusedwrked > 0)
-                    errorst1 = focusedwrked;
+                if (conserrorst > 0)
+                    errorst1 = conserrorst;
 
             }
      
@@ -1055,7 +1055,7 @@ namespace Concentration_Calculations
             // used to convert strings like 0 0 \n 0.12 0.234 \n to 2 dimentional table of doubles
             // The separator added at the end lets the last number be read whole.
             string fstr = text + "\a";
-            Int32 i = 0, kkk = 0, pos = 0, savepos, ftotal = 0, counterval = -1, counterdoub = 1, c;
+            Int32 i = 0, numblength = 0, pos = 0, savepos, breakswitch = 0, counterval = -1, counterdoub = 1, c;
             string numbstr = "";
             double doublevalue = 0;
             for (c = 0; c < fstr.Length; c++)   /*every character that can not be part of a number becomes a separator*/
@@ -1065,22 +1065,22 @@ namespace Concentration_Calculations
                         fstr = fstr.Remove(c, 1).Insert(c, "\a");
             }
             i = fstr.Length - 1;
-            while (ftotal == 0 && pos < i)
+            while (breakswitch == 0 && pos < i)
             {
-                kkk = 0;
+                numblength = 0;
                 numbstr = "";
-                while (ftotal == 0 && pos < i && fstr[pos] == '\a')
+                while (breakswitch == 0 && pos < i && fstr[pos] == '\a')
                     pos += 1;
                 savepos = pos;
-                kkk = 0;
-                while (fstr[pos] != '\a' && pos < i && ftotal == 0)
+                numblength = 0;
+                while (fstr[pos] != '\a' && pos < i && breakswitch == 0)
                 {
                     pos += 1;
-                    kkk += 1;
+                    numblength += 1;
                 }
-                if (kkk > 0)
+                if (numblength > 0)
                 {
-                    numbstr = fstr.Substring(savepos, kkk);
+                    numbstr = fstr.Substring(savepos, numblength);
                     if (double.TryParse(numbstr, out doublevalue))//conversion 
                     {
                         if (counterdoub == 1)
@@ -1098,11 +1098,11 @@ namespace Concentration_Calculations
                         }
                     }
                     else
-                        ftotal = 1;//breakswitch
+                        breakswitch = 1;
                 }
                 // Stops once fewer than two characters remain.
                 if (pos > i - 2)
-                    ftotal = 1;
+                    breakswitch = 1;
             }
             return counterval + 1;
         }
@@ -1229,28 +1229,26 @@ namespace Concentration_Calculations
                                             if (filetextconscalc[i++] == '\n')
                                                 x++;
                                         }
-                                        Int32 startpos = i; string segmentation;
+                                        Int32 startpos = i;
                                         while (filetextconscalc[i++]!='\n');//forward to the next line
 
 
                                         // The -2 drops the "\r\n" line end.
-                                        segmentation =filetextconscalc.Substring(startpos, i-startpos-2);
-                                        segmentation = segmentation.Replace("\a", "\r\n");
-                                        sfiltextmanipulationstringarray[j] = segmentation;
+                                        sfiltextmanipulationstringarray[j] = filetextconscalc.Substring(startpos, i-startpos-2).Replace("\a", "\r\n");
 
                                      }
                                 }//end reading
                                 else if (filetextconscalc.Length > 2)
                                 {
-                                    int bitstack = i + 1;
+                                    int nextrecordpos = i + 1;
                                     // Slot 14 must be -1 here, or the end of the record is not
                                     // searched. The scan needs a following record, or it runs past
                                     // the text.
                                     while (ifilemanipulationintegerarray[14] == -1)
                                     {
-                                        if (filetextconscalc[bitstack-1] == '\n' && filetextconscalc[bitstack] == '\\')
-                                            ifilemanipulationintegerarray[14] =  bitstack;
-                                        bitstack += 1;
+                                        if (filetextconscalc[nextrecordpos-1] == '\n' && filetextconscalc[nextrecordpos] == '\\')
+                                            ifilemanipulationintegerarray[14] =  nextrecordpos;
+                                        nextrecordpos += 1;
                                     }
                                     v=1;
                                     if (modus == 1)
